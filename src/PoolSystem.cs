@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Hands out pooled objects, instantiating from a named prefab when no pooled one is offered.
+/// </summary>
+public class PoolSystem : MonoBehaviour
+{
+    [SerializeField] public GameObject[] prefabs;
+    [SerializeField] Transform parent;
+
+    [HideInInspector] public List<GameObject> pools = new List<GameObject>();
+
+    public GameObject GetGameObject(string name)
+    {
+        // isFree as shown always returns false, so this loop never reuses an object and every call
+        // instantiates.
+        foreach (GameObject p in pools)
+        {
+            PoolUnit pu = p.GetComponent<PoolUnit>();
+            if (pu.isFree())
+            {
+                p.SetActive(true);
+                return p;
+            }
+        }
+
+        return GetFromPrefabs(name);
+    }
+
+    GameObject GetFromPrefabs(string name)
+    {
+        foreach (GameObject go in prefabs)
+        {
+            PoolUnit pu = go.GetComponent<PoolUnit>();
+            if (pu.myName == name)
+            {
+                GameObject _go = Instantiate(go, parent);
+                pools.Add(_go);
+                return _go;
+            }
+        }
+
+        // Null when no prefab's PoolUnit carries the requested name.
+        return null;
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SetAnimationSpeed : MonoBehaviour {
+
+    [SerializeField]
+    private float speed = 1;
+
+    private void Start()
+    {
+        
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SoundInstance : MonoBehaviour {
+
+    public string myName;
+    public AudioSource audioSource;
+}
