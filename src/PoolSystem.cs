@@ -13,8 +13,7 @@ public class PoolSystem : MonoBehaviour
 
     public GameObject GetGameObject(string name)
     {
-        // isFree as shown always returns false, so this loop never reuses an object and every call
-        // instantiates.
+        // A freed unit is handed back as it is; only when none is free does a new one get instantiated.
         foreach (GameObject p in pools)
         {
             PoolUnit pu = p.GetComponent<PoolUnit>();

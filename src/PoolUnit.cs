@@ -50,7 +50,7 @@ public class PoolUnit : MonoBehaviour
 
     public bool isFree()
     {
-        return false;
+        return free;
     }
 
     void CheckIfFree()

@@ -17,6 +17,7 @@ public class ScoreCount : MonoBehaviour {
 
     private int score=0;
     private int stars = 0;
+    private int savedStars = 0;
 
     private void Start(){
         StartCoroutine(LateStart());
@@ -65,7 +66,9 @@ public class ScoreCount : MonoBehaviour {
 
     public void SaveScore() {
         DataManager.instance.playerData.SetScore(score);
-        DataManager.instance.playerData.stars += stars;
+        // Only the stars not yet saved are added, so a pause before the crash does not count them twice.
+        DataManager.instance.playerData.stars += stars - savedStars;
+        savedStars = stars;
         DataManager.instance.Save();
     }
 

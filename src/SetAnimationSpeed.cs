@@ -7,6 +7,6 @@ public class SetAnimationSpeed : MonoBehaviour {
 
     private void Start()
     {
-        
+        GetComponent<Animator>().speed = speed;
     }
 }
