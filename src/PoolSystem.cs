@@ -13,11 +13,12 @@ public class PoolSystem : MonoBehaviour
 
     public GameObject GetGameObject(string name)
     {
-        // A freed unit is handed back as it is; only when none is free does a new one get instantiated.
+        // A freed unit of that name is claimed and handed back; only when none is free does a new one
+        // get instantiated.
         foreach (GameObject p in pools)
         {
             PoolUnit pu = p.GetComponent<PoolUnit>();
-            if (pu.isFree())
+            if (pu.isOk(name))
             {
                 p.SetActive(true);
                 return p;
