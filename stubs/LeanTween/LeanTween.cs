@@ -66,7 +66,11 @@ public class LTDescr
         switch (kind)
         {
             case Kind.Value:
-                onUpdate?.Invoke(from + (to - from) * e);
+                float v = from + (to - from) * e;
+                if (onUpdate != null)
+                {
+                    EngineHost.Guard(() => onUpdate(v));
+                }
                 break;
             case Kind.Scale:
                 target.transform.localScale = new Vector3(
@@ -201,7 +205,10 @@ public static class LeanTween
             {
                 t.removed = true;
                 tweens.Remove(t);
-                t.onComplete?.Invoke();
+                if (t.onComplete != null)
+                {
+                    EngineHost.Guard(t.onComplete);
+                }
             }
         }
     }
