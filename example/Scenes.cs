@@ -113,10 +113,7 @@ class Scenes
         GameObject top = Ui("TopPanel", canvas, 540, 1800, typeof(Image));
         Slide(top, MoveInType.TOP_IN, 0, MoveOutType.TOP_OUT, 1);
         Text totalStars = Label("TotalStars", top.transform, -300, 0, "0");
-        GameObject sound = Ui("SoundButton", top.transform, 400, 0, typeof(Image), typeof(Button), typeof(SoundOnOff));
-        SoundOnOff soundOnOff = Set(sound.GetComponent<SoundOnOff>(), "SoundOnImg", Ui("SoundOn", sound.transform, 0, 0, typeof(Image)),
-            "SoundOffImg", Ui("SoundOff", sound.transform, 0, 0, typeof(Image)));
-        sound.GetComponent<Button>().onClick.AddListener(soundOnOff.SwitchSound);
+        SoundButton(top.transform, 400, 0);
         GameObject getStars = Ui("GetStarsButton", top.transform, -100, 0, typeof(Image), typeof(Button));
 
         GameObject play = Ui("PlayButton", canvas, 540, 500, typeof(Image), typeof(Button));
@@ -168,6 +165,14 @@ class Scenes
         Add<HomePageManager>(Obj("HomePageManager", null), "totalStars", new[] { totalStars, GameObject.Find("StoreStars").GetComponent<Text>() });
         UiInOutEffecotor effector = Obj("UiInOutEffector", null, typeof(UiInOutEffecotor)).GetComponent<UiInOutEffecotor>();
         play.GetComponent<Button>().onClick.AddListener(() => effector.GoToSceneWithAnimation(MyScene.Game.ToString()));
+    }
+
+    static void SoundButton(Transform parent, float x, float y)
+    {
+        GameObject sound = Ui("SoundButton", parent, x, y, typeof(Image), typeof(Button), typeof(SoundOnOff));
+        SoundOnOff soundOnOff = Set(sound.GetComponent<SoundOnOff>(), "SoundOnImg", Ui("SoundOn", sound.transform, 0, 0, typeof(Image)),
+            "SoundOffImg", Ui("SoundOff", sound.transform, 0, 0, typeof(Image)));
+        sound.GetComponent<Button>().onClick.AddListener(soundOnOff.SwitchSound);
     }
 
     static AnimPropellerUi Propellers(Transform parent, bool autoStart)
@@ -240,6 +245,7 @@ class Scenes
         Button("HomeButton", bottom.transform, -300, 0, () => scenes.GoToScene(MyScene.Home.ToString()));
         Button("ShareScoreButton", bottom.transform, 0, 0, facebook.ShareBestScore);
         GameObject videoButton = Ui("VideoRewardButton", bottom.transform, 300, 0, typeof(Image), typeof(Button));
+        SoundButton(bottom.transform, 0, -150);
         GameObject videoNotAvailable = Ui("VideoNotAvailable", videoButton.transform, 0, 0, typeof(Image));
 
         FreeStarsRecieved freeStars = Obj("FreeStars", null, typeof(FreeStarsRecieved)).GetComponent<FreeStarsRecieved>();
