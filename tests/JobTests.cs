@@ -32,8 +32,8 @@ public class JobTests
         Assert.Equal(-1, Screen.sleepTimeout);
         Assert.Equal(0.5f, Go("Flag").GetComponent<Animator>().speed);
         Assert.Single(Go("PlaneImage_default").transform.Find("Propellers").GetComponentsInChildren<UnityEngine.UI.Image>());
-        Assert.NotEqual(0f, Go("Radar").transform.rotation.zAngle);
-        Assert.Equal(0f, Go("RadarLabel").transform.rotation.zAngle, 3);
+        Assert.NotEqual(Vector3.right, Go("Radar").transform.right);
+        Assert.Equal(Vector3.right, Go("RadarLabel").transform.right);
         p.Do("click PlayButton", "wait 3", "key escape", "wait 1");
         Assert.Equal("Home", EngineHost.ActiveScene);
         Assert.Single(FindObjectsOfType<DataManager>());
@@ -75,7 +75,6 @@ public class JobTests
         p.Do("wait 8");
         Missile[] both = Play.Missiles();
         Assert.Equal(2, both.Length);
-        string heard = p.Do();
         p.Touch(both[1].gameObject, both[0].gameObject);
         Assert.Empty(Play.Missiles());
         Assert.Contains("sound started: boom", p.All);
@@ -115,7 +114,7 @@ public class JobTests
         GameObject player = p.StartGame();
         p.Do("wait 1");
         p.Touch(FindObjectOfType<Star>().gameObject, player);
-        p.Touch(Play.Missiles()[0].gameObject, player);
+        p.Crash(player);
         int seconds = FindObjectOfType<TempsDefilement>().time;
         string shown = p.Do("wait 2", "show");
         Assert.True(player.GetComponent<PlayerInfo>().gameOver);
@@ -144,7 +143,7 @@ public class JobTests
         Assert.Equal(at, player.transform.position);
         Assert.Contains("sound resumed: plane loop", p.Do("click ResumeButton", "click PauseButton", "click ResumeButton"));
         Assert.Equal(1, Time.timeScale);
-        p.Touch(Play.Missiles()[0].gameObject, player);
+        p.Crash(player);
         Assert.Equal(1, p.Data.stars);
     }
 
@@ -223,15 +222,15 @@ public class JobTests
         using Play p = new Play();
         GameObject player = p.StartGame();
         InterSceneData.instance.nextVideoTime = 0;
-        p.Touch(Play.Missiles()[0].gameObject, player);
+        p.Crash(player);
         Assert.Contains("reward video shown", p.Do("wait 2", "click VideoRewardButton"));
         Assert.Equal(5, p.Data.stars);
         Assert.Contains("FreeStarsText: +5", p.Do("wait 1.5", "show"));
         p.Do("click FreeStarsClose", "wait 1");
         Assert.Null(Go("FreeStarsBg"));
         Assert.Contains("banner hidden", p.Do("click RePlayButton", "wait 1"));
-        Assert.Equal(1, p.All.Split("banner loaded").Length - 1);
-        Assert.Equal(1, p.All.Split("banner shown").Length - 1);
+        Assert.Equal(1, p.Count("banner loaded"));
+        Assert.Equal(1, p.Count("banner shown"));
     }
 
     [Fact]
@@ -239,7 +238,7 @@ public class JobTests
     {
         using Play p = new Play();
         GameObject player = p.StartGame();
-        p.Touch(Play.Missiles()[0].gameObject, player);
+        p.Crash(player);
         Assert.Contains("| " + p.Data.bestScore + "!", p.Do("wait 2", "click ShareScoreButton"));
         string home = p.Do("click HomeButton", "wait 4", "click ShareAppButton", "click LoginButton");
         Assert.Contains("shared link: ", home);

@@ -64,6 +64,12 @@ sealed class Play : IDisposable
         Do("wait 0.02");
     }
 
+    /// <summary>Sends the first flying missile into the player.</summary>
+    public void Crash(GameObject player) => Touch(Missiles()[0].gameObject, player);
+
+    /// <summary>How many times the game printed this so far.</summary>
+    public int Count(string printed) => All.Split(printed).Length - 1;
+
     public void Dispose()
     {
         Console.SetOut(console);

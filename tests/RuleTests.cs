@@ -42,9 +42,9 @@ public class RuleTests
         Assert.False(first.GetComponent<SpriteRenderer>().enabled);
     }
 
-    static GameObject Crash(Play p, GameObject player)
+    static GameObject CrashAndReplay(Play p, GameObject player)
     {
-        p.Touch(Play.Missiles()[0].gameObject, player);
+        p.Crash(player);
         p.Do("wait 2", "click RePlayButton", "wait 0.1", "drag 0 -100");
         return FindObjectOfType<InitPlayer>().currentPlayer;
     }
@@ -54,20 +54,19 @@ public class RuleTests
     {
         using Play p = new Play();
         p.Save(d => d.nextRandomAdShow = 2);
-        GameObject player = Crash(p, p.StartGame());
+        GameObject player = CrashAndReplay(p, p.StartGame());
         Assert.Equal(1, p.Data.countForAdShow);
         Assert.DoesNotContain("interstitial ad shown", p.All);
-        player = Crash(p, player);
+        player = CrashAndReplay(p, player);
         Assert.Contains("interstitial ad shown", p.All);
         Assert.Equal(0, p.Data.countForAdShow);
         Assert.InRange(p.Data.nextRandomAdShow, 3, 8);
         p.Data.zeroPub = true;
         p.Data.nextRandomAdShow = 1;
-        string third = p.Do();
-        p.Touch(Play.Missiles()[0].gameObject, player);
+        p.Crash(player);
         Assert.Equal(0, p.Data.countForAdShow);
-        Assert.Equal(1, p.All.Split("interstitial ad shown").Length - 1);
-        Assert.Equal(2, p.All.Split("banner shown").Length - 1);
+        Assert.Equal(1, p.Count("interstitial ad shown"));
+        Assert.Equal(2, p.Count("banner shown"));
     }
 
     [Fact]
@@ -75,7 +74,7 @@ public class RuleTests
     {
         using Play p = new Play();
         GameObject player = p.StartGame();
-        p.Touch(Play.Missiles()[0].gameObject, player);
+        p.Crash(player);
         p.Do("wait 2", "click SoundButton");
         Assert.False(p.Data.soundOn);
         string on = p.Do("click SoundButton");

@@ -62,8 +62,6 @@ namespace UnityEngine
 
         internal GameObject(bool raw) { }
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] componentTypes)
         {
             this.name = name;
@@ -165,7 +163,6 @@ namespace UnityEngine
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartRoutine(this, routine);
-        public void StopAllCoroutines() => EngineHost.StopRoutines(this);
         public void Invoke(string methodName, float time) => EngineHost.AddInvoke(this, methodName, time);
         public static void print(object message) => Debug.Log(message);
     }
@@ -179,8 +176,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         public Transform root => parentTransform == null ? this : parentTransform.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 

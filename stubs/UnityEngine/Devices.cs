@@ -10,10 +10,7 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float fixedDeltaTime => EngineHost.FrameStep;
         public static float time => (float)EngineHost.scaledTime;
-        public static float unscaledTime => (float)EngineHost.unscaledTime;
     }
 
     public enum KeyCode { None, Escape }
@@ -211,7 +208,6 @@ namespace UnityEngine
         public void Play(string stateName) => currentState = stateName;
         public void Play(string stateName, int layer, float normalizedTime) => currentState = stateName;
         public void SetFloat(string parameter, float value) => floats[parameter] = value;
-        public float GetFloat(string parameter) => floats.TryGetValue(parameter, out float v) ? v : 0;
     }
 
     public class ParticleSystem : Component
