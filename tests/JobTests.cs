@@ -174,6 +174,7 @@ public class JobTests
         Assert.Contains("Name_default: Sparrow", shown);
         Assert.Contains("Owned_default", shown);
         Assert.Equal(0.75f, Go("SpeedBar_default").transform.localScale.x, 3);
+        Assert.Equal(Vector3.one, Go("StorePanel").transform.localScale);
         shown = p.Do("click StoreLeft", "wait 1.5", "show");
         Assert.Contains("Name_heavy: Thunder", shown);
         p.Do("click Buy_heavy", "wait 1.5");
@@ -192,6 +193,7 @@ public class JobTests
         p.Do("wait 4", "click StoreButton", "wait 2", "click StoreLeft", "wait 1", "click Owned_default", "wait 1");
         Assert.Equal("default", p.Data.plane);
         Assert.NotNull(Go("PlaneImage_default"));
+        Assert.Null(Go("StoreBg"));
     }
 
     [Fact]
