@@ -112,6 +112,8 @@ public class Missile : NetworkBehaviour {
 		b2d.enabled = true;
 		explosionRenderer.enabled = false;
 		explosion.gameObject.SetActive (false);
+		StopCoroutine (wtfree);
+		wtfree = WaitToFree ();
 		StartCoroutine (wtfree);
 	    foreach (ParticleSystem t in trails) {
 			t.Play ();

@@ -80,6 +80,10 @@ public class JobTests
         Assert.Contains("sound started: boom", p.All);
         Assert.Contains(FindObjectsOfType<ExplodeManager>(), e => e.GetComponentsInChildren<ParticleSystem>()[0].isPlaying);
         Assert.False(player.GetComponent<PlayerInfo>().gameOver);
+        // The next wave flies the first missile again; the countdown of its cut-short flight no longer fades it.
+        p.Do("wait 11");
+        Assert.True(first.moving);
+        Assert.Equal(1, first.GetComponent<SpriteRenderer>().color.a);
     }
 
     [Fact]

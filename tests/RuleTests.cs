@@ -40,6 +40,11 @@ public class RuleTests
         p.Do("wait 1.3");
         Assert.False(first.moving);
         Assert.False(first.GetComponent<SpriteRenderer>().enabled);
+        // The next wave flies it again, and it frees itself once more after its time to live.
+        p.Do("wait 2");
+        Assert.True(first.moving);
+        p.Do("wait 22.5");
+        Assert.False(first.moving);
     }
 
     static GameObject CrashAndReplay(Play p, GameObject player)

@@ -163,6 +163,7 @@ namespace UnityEngine
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartRoutine(this, routine);
+        public void StopCoroutine(IEnumerator routine) => EngineHost.StopRoutine(this, routine);
         public void Invoke(string methodName, float time) => EngineHost.AddInvoke(this, methodName, time);
         public static void print(object message) => Debug.Log(message);
     }
