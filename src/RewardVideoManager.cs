@@ -89,7 +89,7 @@ public class RewardVideoManager : MonoBehaviour {
     // events
     private void HandleRewardBasedVideoLoaded(object sender, EventArgs args) {
 
-        unLockVideo();
+        InterSceneData.instance.rewardVideoManager.unLockVideo();
     }
 
     private void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args) {

@@ -235,6 +235,8 @@ public class JobTests
         p.Do("click FreeStarsClose", "wait 1");
         Assert.Null(Go("FreeStarsBg"));
         Assert.Contains("banner hidden", p.Do("click RePlayButton", "wait 1"));
+        // The next video loads in the new scene and unlocks that scene's button.
+        Assert.False(EngineHost.SceneObjects.Single(o => o != null && o.name == "VideoNotAvailable").activeSelf);
         Assert.Equal(1, p.Count("banner loaded"));
         Assert.Equal(1, p.Count("banner shown"));
     }
