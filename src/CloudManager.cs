@@ -15,8 +15,8 @@ public class CloudManager : MonoBehaviour {
     // Field is 1.5 times the camera span so clouds wrap outside the visible edges; static so
     // CloudUnit can read it, hence it must be set before InitMe.
     renderDistance = new Vector2(
-      (Camera.main.pixelRect.width / Camera.main.orthographicSize) + ((Camera.main.pixelRect.width / Camera.main.orthographicSize) / 2),
-      (Camera.main.pixelRect.height / Camera.main.orthographicSize) + ((Camera.main.pixelRect.height / Camera.main.orthographicSize) / 2)
+      (Camera.main.orthographicSize * 2 * Camera.main.aspect) + ((Camera.main.orthographicSize * 2 * Camera.main.aspect) / 2),
+      (Camera.main.orthographicSize * 2) + ((Camera.main.orthographicSize * 2) / 2)
     );
 
     InitAll();

@@ -15,7 +15,7 @@ public class HomeCloudManager : MonoBehaviour
 		player = FindObjectOfType<PlayerMovement> ();
 		playerTransform = player.transform;
 
-		renderDistance = new Vector2 (Camera.main.pixelRect.width / Camera.main.orthographicSize, Camera.main.pixelRect.height / Camera.main.orthographicSize);
+		renderDistance = new Vector2 (Camera.main.orthographicSize * 2 * Camera.main.aspect, Camera.main.orthographicSize * 2);
 		InitAll ();
 	}
 

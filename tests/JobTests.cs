@@ -27,7 +27,10 @@ public class JobTests
         Assert.NotNull(Go("PlaneImage_default"));
         Assert.Null(Go("PlaneImage_jet"));
         Assert.True(SoundManager.instance.planeBg[0].audioSource.isPlaying);
-        Assert.NotEmpty(FindObjectsOfType<CloudUnit>());
+        CloudUnit[] clouds = FindObjectsOfType<CloudUnit>();
+        Assert.NotEmpty(clouds);
+        // The cloud field spans the camera's view, so every cloud is on screen.
+        Assert.All(clouds, c => { Vector3 v = Camera.main.WorldToViewportPoint(c.transform.position); Assert.True(v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1); });
         Assert.Equal(Screen.height * 0.005f, Camera.main.orthographicSize, 4);
         Assert.Equal(-1, Screen.sleepTimeout);
         Assert.Equal(0.5f, Go("Flag").GetComponent<Animator>().speed);
