@@ -207,7 +207,8 @@ class Scenes
         Obj("IsOnline", null, typeof(IsOnlineGameOrNot)).GetComponent<IsOnlineGameOrNot>().IsOnlineScene = online;
         Obj("InitPlayer", null, typeof(InitPlayer));
         if (online) Obj("NetworkManager", null, typeof(OnlineSession));
-        MainCamera(typeof(CameraFollow));
+        // The camera eases after the plane; at speed 5 it trails a flying plane by about 2 units.
+        Set(MainCamera(typeof(CameraFollow)).GetComponent<CameraFollow>(), "speed", 5f);
         Transform canvas = Ui("Canvas", null, 0, 0).transform;
         Ui("StorePos", canvas, 540, 960);
         Obj("SpeedParticle", null, typeof(ParticleSystem));

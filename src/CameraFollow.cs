@@ -9,7 +9,7 @@ public class CameraFollow : MonoBehaviour {
     objectToFollow = FindObjectOfType<PlayerMovement>().gameObject;
     Vector3 thisPosition = transform.position;
     Vector3 targetPosition = objectToFollow.transform.position;
-    // Offset kept from start, though only z is preserved by the assignment below.
+    // Offset kept from start; the camera eases toward the target plus this offset.
     difference = thisPosition - targetPosition;
 
   }
@@ -20,9 +20,7 @@ public class CameraFollow : MonoBehaviour {
     position.y = Mathf.Lerp(this.transform.position.y, objectToFollow.transform.position.y + difference.y, interpolation);
     position.x = Mathf.Lerp(this.transform.position.x, objectToFollow.transform.position.x + difference.x, interpolation);
     position.z = Mathf.Lerp(this.transform.position.z, objectToFollow.transform.position.z + difference.z, interpolation);
-    // Position is set directly to the target x and y, so the lerped values above do not reach the
-    // transform.
-    this.transform.position = new Vector3(objectToFollow.transform.position.x, objectToFollow.transform.position.y, this.transform.position.z);
+    this.transform.position = position;
 
   }
 }

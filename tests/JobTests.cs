@@ -57,7 +57,8 @@ public class JobTests
         Assert.Equal(new Vector2(10.5f, 0), player.GetComponent<Rigidbody2D>().velocity);
         p.Do("drag 0 -100", "wait 1.2");
         Assert.Equal(new Vector2(0, -10.5f), player.GetComponent<Rigidbody2D>().velocity);
-        Assert.Equal((Vector2)player.transform.position, (Vector2)Camera.main.transform.position);
+        // The camera eases after the plane: it trails it, and keeps it on screen.
+        Assert.InRange(player.transform.position.y - Camera.main.transform.position.y, -Camera.main.orthographicSize, -0.5f);
         Assert.Matches("TempsHaut: 0:0[1-9]", p.Do("show"));
         CloudUnit cloud = FindObjectOfType<CloudUnit>();
         cloud.transform.position = player.transform.position + new Vector3(CloudManager.renderDistance.x / 2 + 1, 0, 0);
