@@ -45,7 +45,7 @@ public class GameHost
     {
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
-        string arg = words.Length > 1 ? words[1] : "";
+        string arg = line.Trim().Substring(words[0].Length).Trim();
         switch (words[0])
         {
             case "click": Click(arg); break;
