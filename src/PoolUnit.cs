@@ -114,14 +114,13 @@ public class PoolUnit : MonoBehaviour
 
         SetNewBounds(myBoundCenter, extents);
 
-        // Only viewport y is tested, so any corner vertically between the screen edges counts even
-        // if it is off screen sideways or behind the camera.
+        // A corner counts when it is inside the viewport and in front of the camera.
         foreach (Vector3 myBound in myBounds)
         {
             viewPos = Camera.main.WorldToViewportPoint(myBound);
 
 
-            if (viewPos.y > 0 && viewPos.y < 1)
+            if (viewPos.x > 0 && viewPos.x < 1 && viewPos.y > 0 && viewPos.y < 1 && viewPos.z > 0)
             {
                 return true;
             }

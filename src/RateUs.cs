@@ -10,7 +10,11 @@ public class RateUs : MonoBehaviour {
     public string IPHONE_RATE_URL = "itms-apps://itunes.apple.com/app/idcom.selvetor.airforceescape";
 
     public void PressedRateButton() {
-        Application.OpenURL(ANDROID_RATE_URL);        
+        if (Application.platform == RuntimePlatform.IPhonePlayer) {
+            Application.OpenURL(IPHONE_RATE_URL);
+        } else {
+            Application.OpenURL(ANDROID_RATE_URL);        
+        }
     }
 
     // Update is called once per frame

@@ -34,6 +34,7 @@ public class UiInOutEffecotor : MonoBehaviour
         amountThisRound = 0;
         amountDone = 0;
         totalElements = 0;
+        totalOut = 0;
         animatedUi = FindObjectsOfType<MoveInOut>();
     }
     public void ReloadIn(MoveInOut element)
