@@ -85,7 +85,7 @@ namespace UnityEngine
 
         public Rect pixelRect => new Rect(0, 0, Screen.width, Screen.height);
         public float aspect => (float)Screen.width / Screen.height;
-        float HalfWidth => orthographicSize * Screen.width / Screen.height;
+        float HalfWidth => orthographicSize * aspect;
 
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
