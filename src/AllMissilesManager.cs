@@ -84,7 +84,7 @@ public class AllMissilesManager : MonoBehaviour {
   IEnumerator LaunchFastMissile() {
     // Spawns a burst of 5 simple missiles half a second apart, then resets the counter so a later
     // burst can run.
-    while (coutFastMissiles < 5) {
+    while (coutFastMissiles < MaxAmount) {
       if (Time.timeScale > 0.0f) {
         yield return new WaitForSecondsRealtime(.5f);
         currentMissile = GetFromList(simpleMissiles, simpleMissilePrefab);

@@ -123,49 +123,49 @@ public class MoveInOut : MonoBehaviour
 
     void LEFT_IN()
     {
-        direction = new Vector3(-1.0f, 0.0f, 0.0f);
+        direction = Vector3.left;
         MoveIn();
     }
 
     void TOP_IN()
     {
-        direction = new Vector3(0.0f, 1.0f, 0.0f);
+        direction = Vector3.up;
         MoveIn();
     }
 
     void BOTTOM_IN()
     {
-        direction = new Vector3(0.0f, -1.0f, 0.0f);
+        direction = Vector3.down;
         MoveIn();
     }
 
     void RIGHT_IN()
     {
-        direction = new Vector3(1.0f, 0.0f, 0.0f);
+        direction = Vector3.right;
         MoveIn();
     }
 
     void LEFT_OUT()
     {
-        direction = new Vector3(-1.0f, 0.0f, 0.0f);
+        direction = Vector3.left;
         MoveOut();
     }
 
     void TOP_OUT()
     {
-        direction = new Vector3(0.0f, 1.0f, 0.0f);
+        direction = Vector3.up;
         MoveOut();
     }
 
     void BOTTOM_OUT()
     {
-        direction = new Vector3(0.0f, -1.0f, 0.0f);
+        direction = Vector3.down;
         MoveOut();
     }
 
     void RIGHT_OUT()
     {
-        direction = new Vector3(1.0f, 0.0f, 0.0f);
+        direction = Vector3.right;
         MoveOut();
     }
 }

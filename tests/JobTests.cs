@@ -32,7 +32,7 @@ public class JobTests
         // The cloud field spans the camera's view, so every cloud is on screen.
         Assert.All(clouds, c => { Vector3 v = Camera.main.WorldToViewportPoint(c.transform.position); Assert.True(v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1); });
         Assert.Equal(Screen.height * 0.005f, Camera.main.orthographicSize, 4);
-        Assert.Equal(-1, Screen.sleepTimeout);
+        Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
         Assert.Equal(0.5f, Go("Flag").GetComponent<Animator>().speed);
         Assert.Single(Go("PlaneImage_default").transform.Find("Propellers").GetComponentsInChildren<UnityEngine.UI.Image>());
         Assert.NotEqual(Vector3.right, Go("Radar").transform.right);
