@@ -29,7 +29,7 @@ public class HomeCloudManager : MonoBehaviour
 			float randomX = Random.Range (0, renderDistance.x);
 			float randomY = Random.Range (0, renderDistance.y);
 			int randomCloud = Random.Range (0, cloudPrefabs.Length);
-			GameObject cloud = Instantiate (cloudPrefabs [randomCloud]) as GameObject;
+			GameObject cloud = Instantiate (cloudPrefabs [randomCloud]);
 			cloud.transform.position = new Vector3 (randomX - renderDistance.x / 2f, randomY - renderDistance.y / 2f, 1);
 			cloud.GetComponent<CloudUnit> ().InitMe ();
 			Color col = cloud.GetComponent<SpriteRenderer> ().color;
@@ -43,7 +43,7 @@ public class HomeCloudManager : MonoBehaviour
 			float randomX = Random.Range (0, renderDistance.x);
 			float randomY = Random.Range (0, renderDistance.y);
 			int randomCloud = Random.Range (0, cloudPrefabs.Length);
-			GameObject cloud = Instantiate (cloudPrefabs [randomCloud]) as GameObject;
+			GameObject cloud = Instantiate (cloudPrefabs [randomCloud]);
 			cloud.transform.position = new Vector3 (randomX - renderDistance.x / 2f, randomY - renderDistance.y / 2f, -.5f);
 			cloud.GetComponent<CloudUnit> ().InitMe ();
 			Color col = cloud.GetComponent<SpriteRenderer> ().color;

@@ -11,7 +11,7 @@ public class MissileExplosions : MonoBehaviour
 	// Use this for initialization
 	void Start () {
 		explosions = new List<ExplodeManager> ();
-		GameObject tmpE = Instantiate (explosionPrefab) as GameObject;
+		GameObject tmpE = Instantiate (explosionPrefab);
 		tmpE.transform.parent = transform;
 		explosions.Add (tmpE.GetComponent<ExplodeManager> ());
 
@@ -24,7 +24,7 @@ public class MissileExplosions : MonoBehaviour
 				return;
 			}
 		}
-		GameObject tmpE = Instantiate (explosionPrefab) as GameObject;
+		GameObject tmpE = Instantiate (explosionPrefab);
 		tmpE.transform.parent = transform;
 		ExplodeManager em = tmpE.GetComponent<ExplodeManager> ();
 		explosions.Add (em);
