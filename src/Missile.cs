@@ -222,8 +222,7 @@ public class Missile : NetworkBehaviour {
 	}
 
 	private float SmoothRotate(float rotatingSpeed){
-		float tmp = Mathf.Lerp(rb2d.angularVelocity, rotatingSpeed, Time.deltaTime  * damping);
-		return tmp;
+		return Mathf.Lerp(rb2d.angularVelocity, rotatingSpeed, Time.deltaTime  * damping);
 	}
 
 	void OnTriggerEnter2D(Collider2D other){

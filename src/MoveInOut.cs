@@ -54,8 +54,6 @@ public class MoveInOut : MonoBehaviour
     void MoveIn()
     {
         Vector3 startingPosition = gameObject.transform.position;
-        float width = gameObject.GetComponent<RectTransform>().rect.width;
-        float height = gameObject.GetComponent<RectTransform>().rect.height;
 
         // Offsets by one full screen along direction, e.g. LEFT_IN on an 800-pixel-wide screen
         // starts the panel 800 pixels left of where it rests.
@@ -79,8 +77,6 @@ public class MoveInOut : MonoBehaviour
         // Moving out aims one screen away from the current position, so a second out call before
         // the panel returns pushes it a further screen off.
         Vector3 startingPosition = gameObject.transform.position;
-        float width = gameObject.GetComponent<RectTransform>().rect.width;
-        float height = gameObject.GetComponent<RectTransform>().rect.height;
 
         Vector3 _startingPosition = new Vector3((Screen.width * direction.x) + startingPosition.x,
             (Screen.height * direction.y) + startingPosition.y,

@@ -131,7 +131,6 @@ public class PoolUnit : MonoBehaviour
 
     public bool isOk(string _name)
     {
-        Vector3 screenPoint = Camera.main.WorldToViewportPoint(transform.position);
         // Claims the unit only when the name matches and it is free, and marks it unshown so a
         // later off-screen check does not free it at once.
         if (myName == _name && free)

@@ -238,10 +238,7 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
     }
 
-    public class RectTransform : Transform
-    {
-        public Rect rect = new Rect(0, 0, 100, 100);
-    }
+    public class RectTransform : Transform { }
 
     public class YieldInstruction { }
     public sealed class Coroutine : YieldInstruction { }
