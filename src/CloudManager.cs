@@ -25,10 +25,10 @@ public class CloudManager : MonoBehaviour {
   void InitAll() {
     // Cloud count per layer grows with area; e.g. a 300 by 150 field gives 450. A field under 10
     // in either axis can give 0.
-    int random = (int)((renderDistance.x / 10) * (renderDistance.y / 10));
+    int numberOfClouds = (int)((renderDistance.x / 10) * (renderDistance.y / 10));
 
     // Back layer at z 1, double scale, 60% alpha.
-    for (int i = 0; i < random; i++) {
+    for (int i = 0; i < numberOfClouds; i++) {
       float _x = Random.Range(0.0f, renderDistance.x);
       float _y = Random.Range(0.0f, renderDistance.y);
       int _random = Random.Range(0, cloudPrefabs.Length);
@@ -44,7 +44,7 @@ public class CloudManager : MonoBehaviour {
     }
 
     // Front layer at z -0.5, normal scale, 20% alpha.
-    for (int i = 0; i < random; i++) {
+    for (int i = 0; i < numberOfClouds; i++) {
       float _x = Random.Range(0.0f, renderDistance.x);
       float _y = Random.Range(0.0f, renderDistance.y);
       int _random = Random.Range(0, cloudPrefabs.Length);

@@ -83,7 +83,7 @@ public class Missile : NetworkBehaviour {
 		missileExplosion = transform.Find ("MissileExplosion").GetComponent<Animator> ();
 		explosionRenderer = missileExplosion.GetComponent<SpriteRenderer> ();
 		explosionRenderer.enabled = false;
-		wtfree = WaitToFree ();
+		waitToFree = WaitToFree ();
 	}
 
 	private IEnumerator LoadForOnline(){
@@ -112,9 +112,9 @@ public class Missile : NetworkBehaviour {
 		b2d.enabled = true;
 		explosionRenderer.enabled = false;
 		explosion.gameObject.SetActive (false);
-		StopCoroutine (wtfree);
-		wtfree = WaitToFree ();
-		StartCoroutine (wtfree);
+		StopCoroutine (waitToFree);
+		waitToFree = WaitToFree ();
+		StartCoroutine (waitToFree);
 	    foreach (ParticleSystem t in trails) {
 			t.Play ();
 		}
@@ -157,7 +157,7 @@ public class Missile : NetworkBehaviour {
 			currentFollowState = false;
 		}
 	}
-	IEnumerator wtfree;
+	IEnumerator waitToFree;
 	private IEnumerator WaitToFree(){
 		yield return new WaitForSeconds (timeToLive);
 		FadeOut ();

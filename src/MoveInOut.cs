@@ -78,14 +78,14 @@ public class MoveInOut : MonoBehaviour
         // the panel returns pushes it a further screen off.
         Vector3 startingPosition = gameObject.transform.position;
 
-        Vector3 _startingPosition = new Vector3((Screen.width * direction.x) + startingPosition.x,
+        Vector3 targetPosition = new Vector3((Screen.width * direction.x) + startingPosition.x,
             (Screen.height * direction.y) + startingPosition.y,
             startingPosition.z);
 
         gameObject.SetActive(true);
 
         iTween.MoveTo(gameObject,
-            iTween.Hash("x", _startingPosition.x, "y", _startingPosition.y,
+            iTween.Hash("x", targetPosition.x, "y", targetPosition.y,
                 "delay", delaiOut, "time", timeOut, "oncomplete", "SetNextTurnOut", "oncompletetarget", gameObject,
                 "easetype", outEaseType));
     }
