@@ -27,8 +27,7 @@ public class AnimPropellerUi : MonoBehaviour {
     }
   }
 
-  public void
-  StartMe() {
+  public void StartMe() {
     running = true;
 
     gameObject.SetActive(true);
